@@ -47,6 +47,7 @@ public class GooglePlayIABWrapper : MonoBehaviour {
 	
 	public void checkRestoredContent()
 	{
+		IABAndroid.restoreTransactions();
 	}
 
 	public void tryToPurchaseItem(string item)

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FontsCollection {
+
+	public static GUISkin screenTextHalfSizeCenter=new GUISkin();
+
+}
