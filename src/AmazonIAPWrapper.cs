@@ -115,6 +115,7 @@ public class AmazonIAPWrapper : MonoBehaviour {
 		Debug.Log("----------------------------------------------------------------------------------");
 		Debug.Log("itemDataRequestFailedEvent");		
 		storeDataInitiated=false;
+		initRequest=false;
 	}
 	
 	void itemDataRequestFinishedEvent (List<string> unavailableSkus, List<AmazonItem> availableItems) {		

@@ -40,9 +40,9 @@ public class GooglePlayIABWrapper : MonoBehaviour {
 	}
 	void initData()
 	{	
+		initRequest=true;
 		string publicKey = "YOUR_GOOGLE_PLAY_LICENSE_PUBLIC_KEY";
 		IABAndroid.init(publicKey);
-		storeDataInitiated=true;		
 	}	
 	
 	public void checkRestoredContent()

@@ -30,6 +30,7 @@ public class LoadTexBundleScript : MonoBehaviour {
         }
 
         if (notNew) return;
+        if (i == assArr.Length) System.Array.Resize(ref assArr, i * 2);
         assArr[i] = t;
         i++;
 

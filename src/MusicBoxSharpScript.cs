@@ -133,8 +133,8 @@ public class MusicBoxSharpScript : MonoBehaviour {
 
 	public static void turnLoc0Music()
 	{
-		instance.originalVolume=instance.comics1Volume;
-		instance.switchClipFast(getSingleton().comics1Clip);
+		instance.originalVolume=instance.loc0Volume;
+		instance.switchClipFast(getSingleton().loc0Clip);
 	}
 	
 	public static void turnLoc1Music()

@@ -1,8 +1,9 @@
 // Amazon in-app purchase plugin stand-in: no store is reached. The item data that the game asks for is all
-// available, and a purchase answers unpaid unless a test's own call sets paid.
+// available, unless the device is offline, and a purchase answers unpaid unless a test's own call sets paid.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 public class AmazonItem {
 	public string sku;
@@ -33,7 +34,8 @@ public static class AmazonIAP {
 	static HashSet<string> bought = new HashSet<string>();
 
 	public static void initiateItemDataRequest(string[] skus) {
-		AmazonIAPManager.itemDataRequestFinishedEvent?.Invoke(new List<string>(), skus.Select(s => new AmazonItem { sku = s }).ToList());
+		if (Application.internetReachability == NetworkReachability.NotReachable) AmazonIAPManager.itemDataRequestFailedEvent?.Invoke();
+		else AmazonIAPManager.itemDataRequestFinishedEvent?.Invoke(new List<string>(), skus.Select(s => new AmazonItem { sku = s }).ToList());
 	}
 
 	public static void initiatePurchaseRequest(string sku) {

@@ -399,13 +399,14 @@ namespace UnityEngine {
 			Input.clicked = false;
 		}
 
-		// A new world, for each test: no objects, no saved settings, time at 0.
+		// A new world, for each test: no objects, no saved settings, time at 0, online.
 		public static void Reset() {
 			foreach (GameObject o in objects.ToList()) destroy(o);
 			routines.Clear();
 			PlayerPrefs.saved.Clear();
 			Time.time = 0;
 			Application.loadedLevelName = "";
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			GUI.drawn.Clear();
 		}
 	}

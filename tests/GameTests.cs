@@ -67,6 +67,8 @@ public class GameTests {
 		Assert.Equal(0, music.volume);
 		run("call MusicBoxSharpScript volumeOn", "pref music 0", "call MusicBoxSharpScript turnMenuMusic");
 		Assert.Equal(0, music.volume);
+		run("call MusicBoxSharpScript turnLoc0Music");
+		Assert.Equal("location 0 music", music.clip.name);
 	}
 
 	[Fact]
@@ -98,6 +100,12 @@ public class GameTests {
 		Assert.Contains("\"store is unavaible\"", shown());
 		run("load lvl_1_1_1", "call GooglePlayIABWrapper tryToPurchaseItem ghost", "wait 0.1");
 		Assert.Contains("\"store is unavaible\"", shown());
+		// The item data request fails offline at the start; the next try asks again, and the one after buys.
+		Application.internetReachability = NetworkReachability.NotReachable;
+		run("load store_amazone");
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		run("call AmazonIAPWrapper tryToPurchaseItem world2", "call AmazonIAPWrapper tryToPurchaseItem world2", "wait 0.1");
+		Assert.Contains("\"internal error\"", shown());
 	}
 
 	[Fact]
@@ -124,6 +132,9 @@ public class GameTests {
 		Assert.Equal("clouds", GameObject.Find("sky").renderer.sharedMaterial.mainTexture.name);
 		LoadTexBundleScript all = (LoadTexBundleScript)GameObject.Find("collection").GetComponent("LoadTexBundleScript");
 		Assert.Equal(new[] { "brick", "clouds" }, all.arr.Where(t => t != null).Select(t => t.name));
+		// Each load opens the bundle anew: eleven loads note 22 distinct textures.
+		for (int n = 0; n < 10; n++) run("load bundle");
+		Assert.Equal(22, LoadTexBundleScript.i);
 	}
 
 	[Fact]
