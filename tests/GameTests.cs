@@ -100,7 +100,7 @@ public class GameTests {
 		Assert.Contains("\"store is unavaible\"", shown());
 		run("load lvl_1_1_1", "call GooglePlayIABWrapper tryToPurchaseItem ghost", "wait 0.1");
 		Assert.Contains("\"store is unavaible\"", shown());
-		// The item data request fails offline at the start; the next try asks again, and the one after buys.
+		// The item data request fails offline at the start; the next try asks again, and the one after reaches the store.
 		Application.internetReachability = NetworkReachability.NotReachable;
 		run("load store_amazone");
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
