@@ -25,8 +25,8 @@ public class ComicsExplorer : MonoBehaviour {
 	
 	bool frameScrolled=true;
 	
-	float lrt=0;
-	float lst=0;	
+	float lastScrollTime=0;
+	float lastBannerHideTime=0;	
 	LvlManagerSharpScript lvlManager;
 	
 	
@@ -52,7 +52,7 @@ public class ComicsExplorer : MonoBehaviour {
 		
 		FadeScript.fadeOut();
 		
-		lrt=Time.time;
+		lastScrollTime=Time.time;
 		
 		next=new WorldButton(nextGizmo, new Rect(0,0,nextGizmo.transform.lossyScale.x, nextGizmo.transform.lossyScale.y), new GUIStyle(FontsCollection.screenTextHalfSizeCenter.label),true);	
 		next.hide(true);	
@@ -86,9 +86,9 @@ public class ComicsExplorer : MonoBehaviour {
 	void OnGUI()
 	{
 		AdViewer.hideBanner();	
-		if(Time.time-lst>1.5f)
+		if(Time.time-lastBannerHideTime>1.5f)
 		{
-			lst=Time.time;
+			lastBannerHideTime=Time.time;
 			AdManagerAndroid.singleton.hideBanner();
 		}
 		
@@ -122,7 +122,7 @@ public class ComicsExplorer : MonoBehaviour {
 	
 	void FixedUpdate()
 	{
-		if(Time.time-lrt>autoScrollTime&&frameScrolled) scroll();
+		if(Time.time-lastScrollTime>autoScrollTime&&frameScrolled) scroll();
 		if((dst-transform.position).magnitude>1.0f)
 		{
 			transform.position+=v*Time.fixedDeltaTime;
@@ -133,7 +133,7 @@ public class ComicsExplorer : MonoBehaviour {
 			if(frameScrolled==false)
 			{
 				frameScrolled=true;	
-				lrt=Time.time;				
+				lastScrollTime=Time.time;				
 			}
 		}
 		
