@@ -95,7 +95,6 @@ public class ComicsExplorer : MonoBehaviour {
 		next.hide(true);
 		skip.hide(true);
 		
-		float correctiveFactor=Screen.width/20;
 				
 		if(!finished)
 		{
