@@ -35,7 +35,7 @@ public class TextCreator : MonoBehaviour {
 	{
 		style.fontSize=size;
 		Color newColor=style.normal.textColor;
-		float f=(maxSize-realSize)/(float)maxSize;
+		float f=(maxSize-realSize)/maxSize;
 		newColor.a=f*newColor.a;
 		GUIStyle newStyle = new GUIStyle(style);
 		newStyle.normal.textColor=newColor;
