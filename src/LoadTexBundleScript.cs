@@ -18,8 +18,8 @@ public class LoadTexBundleScript : MonoBehaviour {
 
         if (texName == string.Empty) return;
 
-        AssetBundle ass = BundleManager.singleton.TexBundle;
-        Texture2D t = ass.Load(texName) as Texture2D;
+        AssetBundle bundle = BundleManager.singleton.TexBundle;
+        Texture2D t = bundle.Load(texName) as Texture2D;
         renderer.sharedMaterial.mainTexture = t;
 
         bool notNew = false;
