@@ -95,7 +95,6 @@ public class ComicsExplorer : MonoBehaviour {
 		next.hide(true);
 		skip.hide(true);
 		
-				
 		if(!finished)
 		{
 			if(skip.check())
